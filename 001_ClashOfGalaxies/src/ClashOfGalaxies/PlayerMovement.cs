@@ -1,0 +1,154 @@
+using UniRx;
+using DG.Tweening;
+
+using UnityEngine;
+
+namespace ClashOfGalaxies
+{
+    public class PlayerMovement : MonoBehaviour
+    {
+        #region Fields
+        private bool enableControl;
+        /// <summary>
+        /// Both input streams are disposed together in OnDestroy.
+        /// </summary>
+        private CompositeDisposable _disposables = new CompositeDisposable();
+        public float speedT = 27;
+
+        private float camToBoundX;
+        private float camToBoundY;
+
+        private Vector3 offset;
+        private bool canDrag;
+
+        [SerializeField]
+        private LayerMask btnPauseLayer;
+        #endregion
+
+        #region Properties
+        public bool EnableControl { set => enableControl = value; }
+        #endregion
+
+
+        #region Method
+        private void Start()
+        {
+            // Half the visible width and height of the orthographic camera, used to clamp the ship
+            // to the screen.
+            camToBoundX = Camera.main.orthographicSize * Camera.main.aspect;
+            camToBoundY = Camera.main.orthographicSize;
+
+            // Touch drives movement; the mouse stream below runs only when there are no touches,
+            // so the two never compete.
+            Observable.EveryUpdate()
+                .Where(_ => Input.touchCount > 0)
+                .Where(_ => enableControl && !GamePlayUI.Instance.IsEndGame)
+                .Select(pos =>
+                {
+                    Touch touch = Input.GetTouch(0);
+                    if (touch.phase == TouchPhase.Began)
+                    {
+                        return OnTouched(touch.position);
+                    }
+                    else if (touch.phase == TouchPhase.Ended)
+                    {
+                        return OnTouchReleased();
+                    }
+                    return OnTouchMoved(touch.position);
+                })
+                .Subscribe(playerPos => transform.position = playerPos)
+                .AddTo(_disposables);
+
+
+            Observable.EveryUpdate()
+                .Where(_ => (Input.touchCount == 0))
+                .Where(_ => enableControl && !GamePlayUI.Instance.IsEndGame)
+                .Select(pos =>
+                {
+                    if (Input.GetMouseButtonDown(0))
+                    {
+                        return OnTouched(Input.mousePosition);
+                    }
+                    else if (Input.GetMouseButtonUp(0))
+                    {
+                        return OnTouchReleased();
+                    }
+
+                    return OnTouchMoved(Input.mousePosition);
+                })
+                .Subscribe(playerPos => transform.position = playerPos)
+                .AddTo(_disposables);
+        }
+
+        private Vector3 OnTouched(Vector3 inputPos)
+        {
+            GamePlayUI.Instance.DealWithPressButtonPause(inputPos, btnPauseLayer);
+            // A press already dragging, or made while paused, neither moves the ship nor resends
+            // the touch event.
+            if (canDrag || GamePlayUI.Instance.IsGamePause) return transform.position;
+
+            canDrag = true;
+            // Offset keeps the grab point relative to the ship, so the ship doesn't jump under the
+            // finger.
+            offset = Camera.main.ScreenToWorldPoint(inputPos) - this.transform.position;
+
+            com.ootii.Messages.MessageDispatcher.SendMessage(this, EventID.PlayerInput.OnTouchBegan.ToString(), inputPos, 0f);
+            return transform.position;
+        }
+
+        private Vector3 OnTouchReleased()
+        {
+            // While paused the drag stays active and no release event is sent.
+            if (GamePlayUI.Instance.IsGamePause) return transform.position;
+
+            canDrag = false;
+            com.ootii.Messages.MessageDispatcher.SendMessage(EventID.PlayerInput.OnTouchReleased.ToString());
+            return transform.position;
+        }
+
+        private Vector3 OnTouchMoved(Vector3 inputPos)
+        {
+            if (!canDrag) return transform.position;
+
+            Vector3 temPosition;
+
+            if (SettingInfo.MovementMode == SettingInfo.PlayerMovementMode.Relative)
+            {
+                temPosition = Camera.main.ScreenToWorldPoint(inputPos) - offset;
+            }
+            else
+            {
+                // In the non-relative mode the ship only follows once the finger leaves the grab
+                // distance, then eases toward the finger at speedT units per second.
+                if ((Camera.main.ScreenToWorldPoint(inputPos) - transform.position).magnitude > offset.magnitude)
+                {
+                    temPosition = Camera.main.ScreenToWorldPoint(inputPos) - offset;
+                }
+                else
+                {
+                    temPosition = transform.position;
+                }
+
+                temPosition = Vector2.MoveTowards(temPosition, Camera.main.ScreenToWorldPoint(inputPos),
+                Time.deltaTime * speedT);
+            }
+
+            temPosition = new Vector3(
+            Mathf.Clamp(temPosition.x, Camera.main.transform.position.x - camToBoundX, Camera.main.transform.position.x + camToBoundX),
+            Mathf.Clamp(temPosition.y, Camera.main.transform.position.y - camToBoundY, Camera.main.transform.position.y + camToBoundY),
+            0);
+
+            // Offset is recomputed from the clamped position, so dragging past an edge doesn't
+            // build up a lag.
+            offset = Camera.main.ScreenToWorldPoint(inputPos) - temPosition;
+
+            return temPosition;
+        }
+
+        private void OnDestroy()
+        {
+            _disposables.Clear();
+        }
+        #endregion
+    }
+}
