@@ -23,7 +23,7 @@ namespace ClashOfGalaxies
                 return;
             }
             base.Attack();
-            if (AttackType == EnemyAttackType.AttackType1)
+            if (AttackType == EnemyAttackType.Attack1)
             {
                 attack1Coroutine = Attack1Coroutine();
                 StartCoroutine(attack1Coroutine);

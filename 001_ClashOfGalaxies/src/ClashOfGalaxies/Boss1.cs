@@ -1,5 +1,4 @@
 using DG.Tweening;
-using SgkUi;
 using SkyGameKit;
 using SWS;
 using UnityEngine;
@@ -55,7 +54,7 @@ namespace ClashOfGalaxies
             _particle.transform.position = transform.position;
             _particle.gameObject.SetActive(true);
             _particle.Play();
-            LevelManagerCore.Instance.OnGameStateChange.Invoke(GameStateType.WIN);
+            LevelManager.Instance.OnGameStateChange.Invoke(GameStateType.Victory);
         }
         protected override void OnDestroy()
         {

@@ -7,7 +7,6 @@ namespace ClashOfGalaxies
 {
     public class Enemy : BaseEnemy
     {
-        private EnemyAttackType attackType;
         [SerializeField] private int damage;
         [SerializeField] protected Vector3 endPosition;
         protected bool onCompletedMoveToEndPos;
@@ -21,7 +20,7 @@ namespace ClashOfGalaxies
 
         public void SetAttackType(EnemyAttackType type)
         {
-            attackType = type;
+            AttackType = type;
         }
 
         public enum EnemyAttackType

@@ -197,7 +197,7 @@ namespace ClashOfGalaxies
 
 			// The score is cached even while the label is hidden, so the end screens show the
 			// latest value even if the counter text was inactive.
-			LevelManagerCore.Instance.OnScoreChange += t => {
+			LevelManager.Instance.OnScoreChange += t => {
 				currentScore = t;
 				if (txtScore.gameObject.activeInHierarchy)
 				{
@@ -205,9 +205,9 @@ namespace ClashOfGalaxies
 				}
 			};
 
-			LevelManagerCore.Instance.OnGameStateChange += (i) => {
+			LevelManager.Instance.OnGameStateChange += (i) => {
 				
-				// Only the first state change is handled; isEndGame makes later End or Victory
+				// Only the first state change is handled; isEndGame makes later GameOver or Victory
 				// events no-ops, so defeat and victory never both run.
 				if (!isEndGame)
 				{
@@ -216,7 +216,7 @@ namespace ClashOfGalaxies
 					MessageDispatcher.SendMessage(EventID.GamePlayerUI.OnFadeOutSlowMotion.ToString());
 					isEndGame = true;
 
-					if (i == GameStateType.End)
+					if (i == GameStateType.GameOver)
 					{
 						// This outer delay runs on scaled time, and the inner one ignores it, so
 						// the second 2 seconds is real time even at timeScale 0.2.
@@ -291,7 +291,7 @@ namespace ClashOfGalaxies
 			txtGameoverGem.DOTextInt(0, collectedGem, 0.5f);
 
 			// log lose
-			FirebaseLogger.LogLevelComplete(GameManager.Instance.CurrentStage);
+			FirebaseLogger.LogLevelFail(GameManager.Instance.CurrentStage, LevelManager.enemySpawned.Count + string.Empty);
 		}
 
 		void UpdateVictoryUI()
@@ -313,7 +313,7 @@ namespace ClashOfGalaxies
 			txtVictoryGem.DOTextInt(0, collectedGem, 0.5f);
 
 			// log win
-			FirebaseLogger.LogLevelFail(GameManager.Instance.CurrentStage, LevelManagerCore.enemySpawned.Count + string.Empty);
+			FirebaseLogger.LogLevelComplete(GameManager.Instance.CurrentStage);
 		}
 
 		public void IncreasePowerLevel()
@@ -599,7 +599,7 @@ namespace ClashOfGalaxies
 			txtCollectedGold.DOTextInt(collectedGold, collectedGold + amount, 0.5f);
 			collectedGold += amount;
 			// Each coin collected also adds 100 points to the score.
-			LevelManagerCore.Score += amount * 100;
+			LevelManager.Score += amount * 100;
 		}
 
 		public void SetCollectedGem(int amount)
@@ -715,7 +715,7 @@ namespace ClashOfGalaxies
 			}
 			txtWaveInfo.gameObject.SetActive(false);
 
-			LevelManagerCore.Instance.NextWave();
+			LevelManager.Instance.NextWave();
 		}
 
 		public static GamePlayUI Instance

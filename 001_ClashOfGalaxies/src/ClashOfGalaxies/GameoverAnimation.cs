@@ -1,8 +1,6 @@
 using UnityEngine;
 using Spine.Unity;
 using Spine;
-using Spine.Unity.AttachmentTools;
-using Spine.Unity.Modules;
 
 namespace ClashOfGalaxies
 {

@@ -167,19 +167,12 @@ namespace ClashOfGalaxies
         {
             fadeImage.SetActive(true);
             settingsPopUp.SetActive(true);
-            SoundManager.Instance.PlaySound(SoundManager.Instance.click_button);
-            
         }
 
-        /// <summary>
-        /// This already plays the click. The Press handlers that call it play it again, so the
-        /// sound plays twice.
-        /// </summary>
         void HideSettingsPopUp()
         {
             fadeImage.SetActive(false);
             settingsPopUp.SetActive(false);
-            SoundManager.Instance.PlaySound(SoundManager.Instance.click_button);
         }
 
 

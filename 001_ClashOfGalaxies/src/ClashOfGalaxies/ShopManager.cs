@@ -88,12 +88,9 @@ namespace ClashOfGalaxies
         {
             IAPManager.Purchase("gem_3");
         }
-        /// <summary>
-        /// The body is empty, so gem_4 is never bought from this button, though its reward is
-        /// handled below.
-        /// </summary>
         public void BuyGemPackage4()
         {
+            IAPManager.Purchase("gem_4");
         }
 
         #region Test

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using MyTools;
 using PathologicalGames;
-using SgkUi;
 using SkyGameKit;
 using Sirenix.OdinInspector;
 using SWS;

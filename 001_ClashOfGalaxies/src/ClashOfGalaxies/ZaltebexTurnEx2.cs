@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using PathologicalGames;
-using SgkUi;
 using SkyGameKit;
 using UnityEngine;
 
