@@ -1,0 +1,102 @@
+// The host's commands: a person (or a test) plays through them, one a line.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using SkyGameKit;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace ClashOfGalaxies.Host
+{
+    public static class Host
+    {
+        public const float FrameTime = 1f / 60f;
+        static Vector2 touch;
+
+        /// <summary>A new world on the first scene, Menu.</summary>
+        public static void Start()
+        {
+            Engine.Reset();
+            Scenes.Register();
+            SceneManager.LoadScene("Menu");
+            Engine.Step(FrameTime);
+        }
+
+        static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
+
+        public static string Execute(string line)
+        {
+            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return "";
+            switch (words[0])
+            {
+                case "click":
+                    Button button = Engine.AllObjects.Where(o => o.activeInHierarchy && o.name == words[1]).Select(o => o.GetComponent<Button>()).FirstOrDefault(b => b != null);
+                    if (button == null) return "no button " + words[1] + " on screen";
+                    if (!button.interactable) return words[1] + " is not interactable";
+                    button.onClick.Invoke();
+                    Engine.Step(FrameTime);
+                    return "";
+                case "down":
+                case "move":
+                    touch = new Vector2(Number(words[1]), Number(words[2]));
+                    Input.SetTouch(touch, words[0] == "down" ? TouchPhase.Began : TouchPhase.Moved);
+                    Engine.Step(FrameTime);
+                    Input.SetTouch(touch, TouchPhase.Stationary);
+                    return "";
+                case "up":
+                    Input.SetTouch(touch, TouchPhase.Ended);
+                    Engine.Step(FrameTime);
+                    Input.ClearTouches();
+                    return "";
+                case "wait":
+                    Engine.Run(Number(words[1]), FrameTime);
+                    return "";
+                case "select":
+                    return Scenes.Select(int.Parse(words[1]), Enum.Parse<PlayerType>(words[2], true), Enum.Parse<PlayerType>(words[3], true),
+                        Enum.Parse<ItemType>(words[4], true), Enum.Parse<ItemType>(words[5], true), Enum.Parse<ItemType>(words[6], true), int.Parse(words[7]));
+                case "show":
+                    return Show();
+                default:
+                    return "commands: click NAME | down X Y | move X Y | up | wait S | select STAGE SHIP1 SHIP2 LEFT CENTER RIGHT DIFFICULTY | show | quit";
+            }
+        }
+
+        static string Screen(Transform t)
+        {
+            Vector3 p = Camera.main.WorldToScreenPoint(t.position);
+            return $"({p.x:F0}, {p.y:F0})";
+        }
+
+        /// <summary>What the screen shows: texts, resources, bars, open panels and positions.</summary>
+        public static string Show()
+        {
+            StringBuilder s = new StringBuilder();
+            GameObject[] live = Engine.AllObjects.Where(o => o.activeInHierarchy).ToArray();
+            s.AppendLine($"scene {SceneManager.ActiveScene}, time {Time.time:F1}s, timeScale {Time.timeScale:F2}");
+            s.AppendLine("texts: " + string.Join(", ", live.Select(o => o.GetComponent<TextMeshProUGUI>()).Where(t => t != null && t.alpha > 0).Select(t => $"{t.name}=\"{t.text}\"")));
+            if (GameManager.Instance != null)
+                s.AppendLine($"resources: gold {GameManager.Instance.GetGold()}, gem {GameManager.Instance.GetGem()}, fuel {GameManager.Instance.GetFuel()}, level unlocked {DataManager.Instance.PlayerData.Level}");
+            s.AppendLine("panels: " + string.Join(", ", live.Where(o => o.transform is RectTransform && o.GetComponent<TextMeshProUGUI>() == null && o.GetComponent<Button>() == null && o.GetComponent<Image>() == null && o.transform.parent != null).Select(o => o.name)));
+            s.AppendLine("buttons: " + string.Join(", ", live.Select(o => o.GetComponent<Button>()).Where(b => b != null).Select(b => b.name + (b.interactable ? "" : " (off)"))));
+            if (SceneManager.ActiveScene == "GamePlay" && LevelManager.Instance != null)
+            {
+                Image health = live.FirstOrDefault(o => o.name == "HealthBar")?.GetComponent<Image>();
+                Image boss = live.FirstOrDefault(o => o.name == "BossHealth")?.GetComponent<Image>();
+                s.AppendLine($"score {LevelManager.Score}, state {LevelManager.Instance.GameState}, health {health?.fillAmount:F2}" + (boss != null ? $", boss health {boss.fillAmount:F2}" : ""));
+                GameObject ship = live.FirstOrDefault(o => o.GetComponent<PlayerChild>() != null);
+                if (ship != null) s.AppendLine($"ship {ship.name} at {Screen(ship.transform)}");
+                s.AppendLine("items: " + string.Join(", ", live.Where(o => o.GetComponent<Item>() != null && o.GetComponent<DroppingItem>() == null).Select(o => $"{o.name} {o.GetComponent<Item>().Type} at {Screen(o.transform)}")));
+                s.AppendLine("enemies: " + string.Join(", ", LevelManager.aliveEnemy.Select(e => $"{e.ID} hp {e.currentHP} at {Screen(e.transform)}")));
+                GameObject bossObject = live.FirstOrDefault(o => o.GetComponent<Boss1>() != null);
+                if (bossObject != null) s.AppendLine($"boss at {Screen(bossObject.transform)}");
+                GameObject pause = live.FirstOrDefault(o => o.CompareTag("ButtonPause"));
+                if (pause != null) s.AppendLine($"pause button at {Screen(pause.transform)}");
+            }
+            return s.ToString().TrimEnd();
+        }
+    }
+}
