@@ -121,18 +121,17 @@ namespace ClashOfGalaxies.Host
 
             GameObject ships = Panel("ShipDetails", c, true);
             ShipDetailsManager details = ships.Add<ShipDetailsManager>();
-            foreach (string stat in new[] { "Power", "Armor", "Hp" })
-            {
-                details.Set("txt" + stat, Text("Txt" + stat, ships.transform)).Set("txt" + stat + "Up", Text("Txt" + stat + "Up", ships.transform));
-                details.Set("txt" + stat + "UpGem", Text("Txt" + stat + "UpGem", Panel(stat + "Price", ships.transform, true).transform));
-            }
             details.Set("marsData", LoadAircraft("MarsData.json")).Set("jupiterData", LoadAircraft("JupiterData.json"))
                 .Set("marsTitle", Panel("MarsTitle", ships.transform)).Set("jupiterTitle", Panel("JupiterTitle", ships.transform));
             Btn("BtnShipMars", ships.transform, () => details.LoadShipUpgradeInfo(PlayerType.Mars));
             Btn("BtnShipJupiter", ships.transform, () => details.LoadShipUpgradeInfo(PlayerType.Jupiter));
-            Btn("BtnUpgradePower", ships.transform, details.PressButtonUpgradePower);
-            Btn("BtnUpgradeArmor", ships.transform, details.PressButtonUpgradeArmor);
-            Btn("BtnUpgradeHP", ships.transform, details.PressButtonUpgradeHP);
+            // Each upgrade button holds its gem price, so it hides with the price at the top level.
+            foreach ((string stat, string button, Action upgrade) in new (string, string, Action)[] { ("Power", "BtnUpgradePower", details.PressButtonUpgradePower),
+                ("Armor", "BtnUpgradeArmor", details.PressButtonUpgradeArmor), ("Hp", "BtnUpgradeHP", details.PressButtonUpgradeHP) })
+            {
+                details.Set("txt" + stat, Text("Txt" + stat, ships.transform)).Set("txt" + stat + "Up", Text("Txt" + stat + "Up", ships.transform));
+                details.Set("txt" + stat + "UpGem", Text("Txt" + stat + "UpGem", Btn(button, ships.transform, upgrade).transform));
+            }
 
             ui.Set("txtGem", Text("TxtGem", c)).Set("txtFuel", Text("TxtFuel", c)).Set("txtGold", Text("TxtGold", c))
                 .Set("notEnoughResourcesPopUp", notEnough).Set("goldExchangePopUp", goldExchange).Set("fuelExchangePopUp", fuelExchange)

@@ -29,7 +29,11 @@ namespace UnityEngine
         /// <summary>Destroys everything and starts a new world with the clock at zero.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToList()) { go.destroyed = true; }
+            foreach (GameObject go in objects.ToList())
+            {
+                go.destroyed = true;
+                go.components.ForEach(c => c.destroyed = true);
+            }
             objects.Clear(); pendingDestroy.Clear(); pendingStart.Clear(); visible.Clear(); Exceptions.Clear();
             fixedTimeLeft = 0; frameCount = 0;
             Time.Reset();
