@@ -18,12 +18,12 @@ namespace SkyGameKit
         public void StartTurn(WaveManager wave)
         {
             this.wave = wave;
+            spawnedCount = 0;
             BeginTurn();
         }
 
         protected virtual void BeginTurn()
         {
-            spawnedCount = 0;
             isRunning = true;
         }
 
