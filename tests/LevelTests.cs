@@ -111,6 +111,7 @@ namespace ClashOfGalaxies.Tests
             Assert.Equal(new Vector3(1.5f, -5 + 160 / 120f, 0), Ship.position);
             Do("move 1080 2000");
             Assert.Equal(new Vector3(4.5f, 8, 0), Ship.position);
+            Assert.Equal(Ship.position, Find("EngineFire").transform.position);
         }
 
         [Fact]

@@ -48,15 +48,18 @@ namespace UnityEngine
         public int fingerId;
     }
 
-    /// <summary>Input as the host feeds it (screen pixels, origin bottom left).</summary>
+    /// <summary>
+    /// Input as the host feeds it (screen pixels, origin bottom left). The first touch also
+    /// drives mouse button 0, as the engine does on a touch screen.
+    /// </summary>
     public static class Input
     {
         static readonly List<Touch> touches = new List<Touch>();
         public static int touchCount => touches.Count;
         public static Touch GetTouch(int index) => touches[index];
         public static Vector3 mousePosition { get; set; }
-        public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
+        public static bool GetMouseButtonDown(int button) => button == 0 && touches.Count > 0 && touches[0].phase == TouchPhase.Began;
+        public static bool GetMouseButtonUp(int button) => button == 0 && touches.Count > 0 && touches[0].phase == TouchPhase.Ended;
 
         public static void SetTouch(Vector2 position, TouchPhase phase)
         {
