@@ -17,7 +17,6 @@ namespace PathologicalGames
         readonly Dictionary<string, SpawnPool> pools = new Dictionary<string, SpawnPool>();
 
         public SpawnPool this[string poolName] => pools[poolName];
-        public bool ContainsKey(string poolName) => pools.ContainsKey(poolName);
 
         /// <summary>Makes a pool object of that name in the scene; an existing pool of the name is returned.</summary>
         public SpawnPool Create(string poolName)

@@ -12,7 +12,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public const float ScreenWidth = 1080, ScreenHeight = 1920;
-        public bool orthographic = true;
         public float orthographicSize = 5f;
         public float aspect => ScreenWidth / ScreenHeight;
 
@@ -45,7 +44,6 @@ namespace UnityEngine
     {
         public Vector2 position;
         public TouchPhase phase;
-        public int fingerId;
     }
 
     /// <summary>
@@ -127,9 +125,7 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
         public Transform transform => collider.transform;
-        public GameObject gameObject => collider.gameObject;
         public ContactPoint2D[] contacts { get; internal set; }
     }
 
@@ -138,8 +134,6 @@ namespace UnityEngine
         public Collider2D collider;
         public Vector2 point;
         public float distance;
-        public Transform transform => collider?.transform;
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     /// <summary>Plain 2D physics: bodies moved each fixed step, enter messages on overlap, raycasts.</summary>
@@ -188,8 +182,8 @@ namespace UnityEngine
                 else
                 {
                     ContactPoint2D[] contact = { new ContactPoint2D { point = (a.Center + b.Center) / 2 } };
-                    Send(a, b, "OnCollisionEnter2D", new Collision2D { collider = b, otherCollider = a, contacts = contact });
-                    Send(b, a, "OnCollisionEnter2D", new Collision2D { collider = a, otherCollider = b, contacts = contact });
+                    Send(a, b, "OnCollisionEnter2D", new Collision2D { collider = b, contacts = contact });
+                    Send(b, a, "OnCollisionEnter2D", new Collision2D { collider = a, contacts = contact });
                 }
             }
         }
@@ -355,7 +349,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Set(key, value);
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
         public static void SetString(string key, string value) => Set(key, value);
-        public static void Save() { }
     }
 
     /// <summary>Fills the public and [SerializeField] fields of an object from JSON, as the engine's does.</summary>
