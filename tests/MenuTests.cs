@@ -1,6 +1,4 @@
-using System.IO;
 using System.Linq;
-using ClashOfGalaxies.Host;
 using Firebase.Analytics;
 using UnityEngine;
 using UnityEngine.UI;

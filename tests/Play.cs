@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using ClashOfGalaxies;
-using ClashOfGalaxies.Host;
 using UnityEngine;
 using Xunit;
 

@@ -88,8 +88,7 @@ namespace UniRx
         /// <summary>Completes the stream when the component's object is deactivated or destroyed.</summary>
         public static Stream<T> TakeUntilDisable<T>(this IObservable<T> source, Component target)
         {
-            Triggers.ObservableDisableTrigger trigger = target.GetComponent<Triggers.ObservableDisableTrigger>() ?? target.gameObject.AddComponent<Triggers.ObservableDisableTrigger>();
-            return new Stream<T>(Rx.TakeUntil(source, trigger.disabled));
+            return new Stream<T>(Rx.TakeUntil(source, Trigger(target).disabled));
         }
 
         public static Stream<T> Where<T>(this IObservable<T> source, Func<T, bool> predicate) => new Stream<T>(Rx.Where(source, predicate));
@@ -108,10 +107,12 @@ namespace UniRx
         /// <summary>Disposes when the component's object is destroyed.</summary>
         public static T AddTo<T>(this T disposable, Component component) where T : IDisposable
         {
-            Triggers.ObservableDisableTrigger trigger = component.GetComponent<Triggers.ObservableDisableTrigger>() ?? component.gameObject.AddComponent<Triggers.ObservableDisableTrigger>();
-            trigger.onDestroy.Add(disposable);
+            Trigger(component).onDestroy.Add(disposable);
             return disposable;
         }
+
+        static Triggers.ObservableDisableTrigger Trigger(Component component) =>
+            component.GetComponent<Triggers.ObservableDisableTrigger>() ?? component.gameObject.AddComponent<Triggers.ObservableDisableTrigger>();
     }
 
     public class CompositeDisposable : IDisposable
