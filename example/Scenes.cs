@@ -163,6 +163,8 @@ namespace ClashOfGalaxies.Host
         {
             if (SceneManager.ActiveScene != "SelectLevel") return "not on the select screen";
             if (stage < 1 || stage > DataManager.Instance.PlayerData.Level) return "stage " + stage + " is locked";
+            foreach (PlayerType ship in new[] { ship1, ship2 })
+                if (ship != PlayerType.Mars && ship != PlayerType.Jupiter) return "ship " + ship + " is not in this build";
             GameManager.Instance.SetCurrentStage(stage);
             GameManager.Instance.PlayerType1 = ship1;
             GameManager.Instance.PlayerType2 = ship2;

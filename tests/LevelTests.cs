@@ -42,6 +42,7 @@ namespace ClashOfGalaxies.Tests
         {
             Do("click BtnPlay", "wait 3");
             Assert.Equal("stage 12 is locked", Do("select 12 Jupiter Mars None None None 3"));
+            Assert.Equal("ship Venus is not in this build", Do("select 1 Venus Mars None None None 1"));
             Data.Level = 12;
             StartLevel("12 Jupiter Mars None None ChangeShip 3");
 
