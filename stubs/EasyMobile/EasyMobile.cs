@@ -48,6 +48,6 @@ namespace EasyMobile
         /// <summary>For tests only: the next purchase completes as if the store had been paid.</summary>
         public static void ApproveNextPurchaseForTest() => approveNext = true;
 
-        internal static void Reset() { approveNext = false; PurchaseCompleted = null; PurchaseFailed = null; AdManager.Reset(); }
+        internal static void Reset() { approveNext = false; PurchaseCompleted = null; PurchaseFailed = null; }
     }
 }

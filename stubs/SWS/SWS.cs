@@ -21,7 +21,7 @@ namespace SWS
     {
         [NonSerialized] private Vector3[] points;
         /// <summary>Fixes the points of the path where its waypoints stand now.</summary>
-        public void CalculatePath() => points = waypoints.Select(w => w.position).ToArray();
+        public void CalculatePath() => points = base.GetPathPoints();
         internal override Vector3[] GetPathPoints() => points ?? base.GetPathPoints();
     }
 

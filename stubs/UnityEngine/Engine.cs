@@ -47,6 +47,7 @@ namespace UnityEngine
             com.ootii.Messages.MessageDispatcher.Reset();
             PathologicalGames.PoolManager.Pools.Clear();
             EasyMobile.IAPManager.Reset();
+            EasyMobile.AdManager.Reset();
             Firebase.Analytics.FirebaseAnalytics.Events.Clear();
             Debug.Lines.Clear();
         }
