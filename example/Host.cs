@@ -25,12 +25,38 @@ namespace ClashOfGalaxies.Host
             Engine.Step(FrameTime);
         }
 
-        static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
+        static readonly string[] Usages = { "click NAME", "down X Y", "move X Y", "up", "wait S", "select STAGE SHIP1 SHIP2 LEFT CENTER RIGHT DIFFICULTY", "show", "quit" };
 
+        /// <summary>A word of a command that can't be read as what the command takes.</summary>
+        class Unreadable : Exception
+        {
+            public Unreadable(string word) : base("cannot read \"" + word + "\"") { }
+        }
+
+        static float Number(string word) => float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out float n) ? n : throw new Unreadable(word);
+        static int Whole(string word) => int.TryParse(word, NumberStyles.Integer, CultureInfo.InvariantCulture, out int n) ? n : throw new Unreadable(word);
+        static T Name<T>(string word) where T : struct, Enum => Enum.TryParse(word, true, out T value) && Enum.IsDefined(value) ? value : throw new Unreadable(word);
+
+        /// <summary>Runs one command; a command with words missing or unreadable is answered, not run.</summary>
         public static string Execute(string line)
         {
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) return "";
+            string usage = Usages.FirstOrDefault(u => u.Split(' ')[0] == words[0]);
+            if (usage == null) return "commands: " + string.Join(" | ", Usages);
+            if (words.Length < usage.Split(' ').Length) return "usage: " + usage;
+            try
+            {
+                return Run(words);
+            }
+            catch (Unreadable e)
+            {
+                return e.Message + "; usage: " + usage;
+            }
+        }
+
+        static string Run(string[] words)
+        {
             switch (words[0])
             {
                 case "click":
@@ -56,12 +82,12 @@ namespace ClashOfGalaxies.Host
                     Engine.Run(Number(words[1]), FrameTime);
                     return "";
                 case "select":
-                    return Scenes.Select(int.Parse(words[1]), Enum.Parse<PlayerType>(words[2], true), Enum.Parse<PlayerType>(words[3], true),
-                        Enum.Parse<ItemType>(words[4], true), Enum.Parse<ItemType>(words[5], true), Enum.Parse<ItemType>(words[6], true), int.Parse(words[7]));
+                    return Scenes.Select(Whole(words[1]), Name<PlayerType>(words[2]), Name<PlayerType>(words[3]),
+                        Name<ItemType>(words[4]), Name<ItemType>(words[5]), Name<ItemType>(words[6]), Whole(words[7]));
                 case "show":
                     return Show();
                 default:
-                    return "commands: click NAME | down X Y | move X Y | up | wait S | select STAGE SHIP1 SHIP2 LEFT CENTER RIGHT DIFFICULTY | show | quit";
+                    return "";
             }
         }
 
@@ -86,7 +112,9 @@ namespace ClashOfGalaxies.Host
             {
                 Image health = live.FirstOrDefault(o => o.name == "HealthBar")?.GetComponent<Image>();
                 Image boss = live.FirstOrDefault(o => o.name == "BossHealth")?.GetComponent<Image>();
-                s.AppendLine($"score {LevelManager.Score}, state {LevelManager.Instance.GameState}, health {health?.fillAmount:F2}" + (boss != null ? $", boss health {boss.fillAmount:F2}" : ""));
+                Image fade = live.FirstOrDefault(o => o.name == "FadeImage")?.GetComponent<Image>();
+                s.AppendLine($"score {LevelManager.Score}, state {LevelManager.Instance.GameState}, health {health?.fillAmount:F2}" + (boss != null ? $", boss health {boss.fillAmount:F2}" : "")
+                    + (fade != null ? $", fade {fade.color.a:F2}" : ""));
                 GameObject ship = live.FirstOrDefault(o => o.GetComponent<PlayerChild>() != null);
                 if (ship != null) s.AppendLine($"ship {ship.name} at {Screen(ship.transform)}");
                 s.AppendLine("items: " + string.Join(", ", live.Where(o => o.GetComponent<Item>() != null && o.GetComponent<DroppingItem>() == null).Select(o => $"{o.name} {o.GetComponent<Item>().Type} at {Screen(o.transform)}")));

@@ -140,7 +140,8 @@ namespace ClashOfGalaxies.Host
             Loading();
             Activate();
 
-            // The scene's intro: menu music, then the buttons slide in.
+            // The scene's intro: the first ship's details, menu music, then the buttons slide in.
+            details.LoadShipUpgradeInfo(GameManager.Instance.PlayerType1);
             MusicManager.Instance.PlayMusic(MusicManager.Instance.bg_menu, true);
             MessageDispatcher.SendMessage(EventID.UI.OnSlideIn.ToString());
         }
@@ -163,6 +164,7 @@ namespace ClashOfGalaxies.Host
         {
             if (SceneManager.ActiveScene != "SelectLevel") return "not on the select screen";
             if (stage < 1 || stage > DataManager.Instance.PlayerData.Level) return "stage " + stage + " is locked";
+            if (difficulty < 1 || difficulty > 3) return "difficulty " + difficulty + " is locked";
             foreach (PlayerType ship in new[] { ship1, ship2 })
                 if (ship != PlayerType.Mars && ship != PlayerType.Jupiter) return "ship " + ship + " is not in this build";
             GameManager.Instance.SetCurrentStage(stage);

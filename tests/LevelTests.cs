@@ -198,6 +198,7 @@ namespace ClashOfGalaxies.Tests
         {
             StartLevel("1 Mars Jupiter DamageShield CrescentLight ChangeShip 1");
             GameManager.Instance.SetItemAmount(ItemType.DamageShield, 2);
+            Ship.GetComponent<PlayerChild>().TakeDamage(40);
             Do("down " + Pixels(Ship.position), "up", "wait 1.5");
             Assert.Equal(0.1f, Time.timeScale, 3);
             Assert.Equal(1f, Get<SpriteRenderer>("LeftItem").color.a, 3);
@@ -213,7 +214,15 @@ namespace ClashOfGalaxies.Tests
             Assert.True(Shown("Items"));
             Assert.Equal(0.1f, Time.timeScale, 3);
             Do("down " + Pixels(Find("RightItem").transform.position), "up", "wait 2");
-            Assert.Equal("Jupiter(Clone)", Ship.name);
+            Assert.Equal(("Jupiter(Clone)", 1f), (Ship.name, Health));
+
+            // The release of the tap on ChangeShip came while control was off: the next touch is a new one.
+            Vector3 position = Ship.position;
+            Do("down 300 900", "wait 0.1");
+            Assert.Equal(position, Ship.position);
+            Do("up", "wait 2", "down " + Pixels(Find("RightItem").transform.position), "up", "wait 2");
+            Assert.Equal("Mars(Clone)", Ship.name);
+            Assert.Equal(0.62f, Health, 3);
         }
 
         [Fact]
@@ -247,7 +256,7 @@ namespace ClashOfGalaxies.Tests
             Ship.GetComponent<PlayerChild>().TakeDamage(1000);
             Until(() => Shown("GameOverPanel"), 6);
             Do("wait 1");
-            Assert.Equal(("level 1", "normal", "9", "900"), (Text("TxtGameOverLevel"), Text("TxtGameOverDifficulty"), Text("TxtGameoverGold"), Text("TxtGameoverScore")));
+            Assert.Equal(("level 1", "normal", "9", "900", "900"), (Text("TxtGameOverLevel"), Text("TxtGameOverDifficulty"), Text("TxtGameoverGold"), Text("TxtGameoverScore"), Text("TxtGameoverHighScore")));
             Assert.Equal(9, GameManager.Instance.GetGold());
             Assert.Equal(900, GameManager.Instance.GetHighScore());
             Assert.Equal("game_over", MusicManager.Instance.GetComponent<AudioSource>().clip.name);
@@ -296,9 +305,17 @@ namespace ClashOfGalaxies.Tests
             Assert.Equal(time, Time.time);
 
             Do("click BtnResume", "wait 1");
-            Assert.False(Shown("PauseGamePanel"));
+            Assert.False(Shown("PauseGamePanel") || Shown("FadeImage"));
             Assert.Equal(1, Time.timeScale);
             Assert.True(Time.time > time);
+
+            Do("down " + Pixels(Ship.position), "up", "wait 1.5");
+            Assert.Contains("fade 0.50", Do("show"));
+            Do("down " + Pixels(Find("ButtonPause").transform.position), "up");
+            Assert.Contains("fade 0.90", Do("show"));
+            Do("click BtnResume");
+            Assert.Contains("fade 0.50", Do("show"));
+            Assert.Equal(0.1f, Time.timeScale, 3);
 
             Do("down " + Pixels(Find("ButtonPause").transform.position), "up", "click BtnPauseBack");
             Assert.Equal(1, Time.timeScale);

@@ -86,9 +86,13 @@ namespace ClashOfGalaxies.Tests
         [Fact]
         public void UpgradesAShipWithGems()
         {
-            GameManager.Instance.AddOrSubtractGem(25);
-            Do("click BtnShipMars");
             Assert.Equal(("10", "2", "20"), (Text("TxtPower"), Text("TxtPowerUp"), Text("TxtPowerUpGem")));
+            Do("click BtnUpgradePower");
+            Assert.True(Shown("NotEnoughResourcesPopUp"));
+            Assert.Equal(0, Data.MarUpgradeLevel[0]);
+
+            GameManager.Instance.AddOrSubtractGem(25);
+            Do("click BtnCloseNotEnough");
 
             Do("click BtnUpgradePower");
             Assert.Equal(5, GameManager.Instance.GetGem());

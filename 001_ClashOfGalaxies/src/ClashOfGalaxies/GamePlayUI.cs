@@ -132,6 +132,8 @@ namespace ClashOfGalaxies
 		}
 		int currentScore = 0;
 		float pauseTimeScale = 0;
+		float pauseFadeAlpha;
+		bool pauseFadeShown;
 
 		public bool IsAutoCollectGoldGem
 		{
@@ -286,6 +288,7 @@ namespace ClashOfGalaxies
 			btnGameOverX2Coin.interactable = EasyMobile.AdManager.IsRewardedAdReady();
 
 			// Text counters count up from 0 over 0.5 seconds.
+			txtGameoverHighScore.DOTextInt(0, GameManager.Instance.GetHighScore(), 0.5f);
 			txtGameoverScore.DOTextInt(0, currentScore, 0.5f);
 			txtGameoverGold.DOTextInt(0, collectedGold, 0.5f);
 			txtGameoverGem.DOTextInt(0, collectedGem, 0.5f);
@@ -434,6 +437,9 @@ namespace ClashOfGalaxies
 				pauseTimeScale = Time.timeScale;
 				Time.timeScale = 0;
 
+				// The fade is kept too, so resuming puts the screen back as it was.
+				pauseFadeAlpha = fadeImage.color.a;
+				pauseFadeShown = fadeImage.gameObject.activeSelf;
 				fadeImage.gameObject.SetActive(true);
 				fadeImage.color = fadeImage.color.GetColorWithAlpha(0.9f);
 
@@ -451,8 +457,9 @@ namespace ClashOfGalaxies
 			SoundManager.Instance.PlaySound(SoundManager.Instance.click_button);
 
 			isGamePause = false;
-			// The fade image set to 0.9 alpha on pause is not hidden here.
 			Time.timeScale = pauseTimeScale;
+			fadeImage.color = fadeImage.color.GetColorWithAlpha(pauseFadeAlpha);
+			fadeImage.gameObject.SetActive(pauseFadeShown);
 
 			pauseGamePanel.SetActive(false);
 			LeanTween.resumeAll();

@@ -132,11 +132,13 @@ namespace ClashOfGalaxies
             {
                 playerChild1.Deactivate();
                 playerChild2.Activate();
+                playerChild2.ShowHealth();
             }
             else
             {
                 playerChild1.Activate();
                 playerChild2.Deactivate();
+                playerChild1.ShowHealth();
             }
         }
 

@@ -48,6 +48,18 @@ namespace ClashOfGalaxies
             GamePlayUI.Instance.UpdateHealthBar((float)currentHP / hp);
         }
 
+        /// <summary>
+        /// Shows this ship's health when it takes over; before its Start it has none yet, and
+        /// Start shows it.
+        /// </summary>
+        public void ShowHealth()
+        {
+            if (hp > 0)
+            {
+                GamePlayUI.Instance.UpdateHealthBar((float)currentHP / hp);
+            }
+        }
+
         public void TakeDamage(int damage)
         {
             // Ignores hits while the player can't be damaged and after death, so Die and the

@@ -26,7 +26,15 @@ namespace ClashOfGalaxies
         #endregion
 
         #region Properties
-        public bool EnableControl { set => enableControl = value; }
+        public bool EnableControl
+        {
+            set
+            {
+                enableControl = value;
+                // A drag ends with the control, as its release may come while control is off.
+                canDrag &= value;
+            }
+        }
         #endregion
 
 
