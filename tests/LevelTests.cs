@@ -1,4 +1,5 @@
 using System.Linq;
+using ClashOfGalaxies.Host;
 using Firebase.Analytics;
 using PathologicalGames;
 using SkyGameKit;
@@ -89,7 +90,7 @@ namespace ClashOfGalaxies.Tests
         public void ATurnsAttackTypeReachesItsEnemies()
         {
             StartLevel();
-            SetField(Get<ZaltebexTurnEx1>("Turn1"), "enemyAttackType", Enemy.EnemyAttackType.Attack2);
+            Get<ZaltebexTurnEx1>("Turn1").Set("enemyAttackType", Enemy.EnemyAttackType.Attack2);
             DragShipAside();
             Until(() => Enemies.Length == 4);
             Assert.All(Enemies, e => Assert.Equal(Enemy.EnemyAttackType.Attack2, e.AttackType));

@@ -53,13 +53,6 @@ namespace ClashOfGalaxies.Tests
             }
         }
 
-        /// <summary>Sets a serialized field as the scene would.</summary>
-        protected static void SetField(object target, string field, object value)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-                t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly)?.SetValue(target, value);
-        }
-
         /// <summary>Screen pixels of a world position.</summary>
         protected static string Pixels(Vector3 world)
         {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using ClashOfGalaxies.Host;
 using MyTools;
 using SkyGameKit;
 using UnityEngine;
@@ -140,11 +141,8 @@ namespace ClashOfGalaxies.Tests
             ToggleSprite sprite = go.AddComponent<ToggleSprite>();
             ToggleImageUI image = go.AddComponent<ToggleImageUI>();
             foreach (Object toggle in new Object[] { sprite, image })
-            {
-                SetField(toggle, "spriteOn", new Sprite("on"));
-                SetField(toggle, "spriteOff", new Sprite("off"));
-            }
-            SetField(image, "isOn", true);
+                toggle.Set("spriteOn", new Sprite("on")).Set("spriteOff", new Sprite("off"));
+            image.Set("isOn", true);
             go.SetActive(true);
             Assert.Equal(("off", "on"), (go.GetComponent<SpriteRenderer>().sprite.name, go.GetComponent<Image>().sprite.name));
             sprite.TurnOn();

@@ -88,7 +88,7 @@ namespace UniRx
         /// <summary>Completes the stream when the component's object is deactivated or destroyed.</summary>
         public static Stream<T> TakeUntilDisable<T>(this IObservable<T> source, Component target)
         {
-            return new Stream<T>(Rx.TakeUntil(source, Trigger(target).disabled));
+            return new Stream<T>(Rx.TakeUntil(source, Trigger<Triggers.ObservableDisableTrigger>(target).disabled));
         }
 
         public static Stream<T> Where<T>(this IObservable<T> source, Func<T, bool> predicate) => new Stream<T>(Rx.Where(source, predicate));
@@ -107,12 +107,12 @@ namespace UniRx
         /// <summary>Disposes when the component's object is destroyed.</summary>
         public static T AddTo<T>(this T disposable, Component component) where T : IDisposable
         {
-            Trigger(component).onDestroy.Add(disposable);
+            Trigger<Triggers.ObservableDisableTrigger>(component).onDestroy.Add(disposable);
             return disposable;
         }
 
-        static Triggers.ObservableDisableTrigger Trigger(Component component) =>
-            component.GetComponent<Triggers.ObservableDisableTrigger>() ?? component.gameObject.AddComponent<Triggers.ObservableDisableTrigger>();
+        /// <summary>The trigger of that kind on the component's object, added on first use.</summary>
+        internal static T Trigger<T>(Component component) where T : Component => component.GetComponent<T>() ?? component.gameObject.AddComponent<T>();
     }
 
     public class CompositeDisposable : IDisposable
@@ -178,8 +178,7 @@ namespace UniRx.Triggers
     {
         public static Stream<Unit> UpdateAsObservable(this Component component)
         {
-            ObservableUpdateTrigger trigger = component.GetComponent<ObservableUpdateTrigger>() ?? component.gameObject.AddComponent<ObservableUpdateTrigger>();
-            return new Stream<Unit>(trigger.updates);
+            return new Stream<Unit>(Observable.Trigger<ObservableUpdateTrigger>(component).updates);
         }
     }
 }

@@ -154,9 +154,7 @@ namespace UnityEngine
             if (newParent == parentTransform) return;
             Vector3 pos = position; Quaternion rot = rotation;
             bool wasActive = gameObject.activeInHierarchy;
-            parentTransform?.children.Remove(this);
-            parentTransform = newParent;
-            newParent?.children.Add(this);
+            SetParentSilently(newParent);
             if (worldPositionStays) { position = pos; rotation = rot; }
             bool nowActive = gameObject.activeInHierarchy;
             if (nowActive && !wasActive) Engine.ActivateTree(gameObject);
