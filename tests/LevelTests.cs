@@ -96,6 +96,40 @@ namespace ClashOfGalaxies.Tests
             Assert.All(Enemies, e => Assert.Equal(Enemy.EnemyAttackType.Attack2, e.AttackType));
         }
 
+        [Theory]
+        [InlineData(ZaltebexTurnEx1.TurnAttackType.Random)]
+        [InlineData(ZaltebexTurnEx1.TurnAttackType.Descending)]
+        [InlineData(ZaltebexTurnEx1.TurnAttackType.Ascending)]
+        public void ARoundWithNoLiveEnemyWaitsForTheNextSpawnToAttack(ZaltebexTurnEx1.TurnAttackType order)
+        {
+            StartLevel();
+            ZaltebexTurnEx1 turn = Get<ZaltebexTurnEx1>("Turn1");
+            turn.timeToNextEnemy = 8;
+            turn.Set("attackType", order).Set("startAttackTime", 4f).Set("interval", 5f);
+            DragShipAside();
+            Until(() => { KillEnemiesOnScreen(); return LevelManager.Score > 0; }, 3);
+            Until(() => Engine.AllObjects.Any(o => o.name == "EnemyBullet(Clone)" && o.activeInHierarchy), 15);
+            Assert.Equal("Aircraft4", Enemies.Single().ID);
+        }
+
+        [Fact]
+        public void AnAircraftStoppedMidDiveDivesAgain()
+        {
+            StartLevel();
+            Get<ZaltebexTurnEx1>("Turn1").Set("startAttackTime", 100f);
+            DragShipAside();
+            Until(() => Enemies.Length == 4 && Vector3.Distance(Enemies[3].transform.position, Find("EndPos3").transform.position) < 0.01f);
+            Enemy diver = Enemies[2];
+            diver.Attack();
+            Do("wait 1.5");
+            diver.gameObject.SetActive(false);
+            diver.gameObject.SetActive(true);
+            float y = diver.transform.position.y;
+            diver.Attack();
+            Do("wait 1.5");
+            Assert.True(diver.transform.position.y < y - 1);
+        }
+
         [Fact]
         public void TheShipEntersThenFollowsTheDrag()
         {
@@ -143,6 +177,11 @@ namespace ClashOfGalaxies.Tests
             Assert.True(Beam("leftLaser") && Beam("rightLaser"));
             Until(() => LevelManager.Score >= 100, 10);
             Assert.True(Ship.Find("mainLaser").GetComponent<LineRenderer>().sharedMaterial.mainTextureOffset.x < 0);
+
+            UI.player.ChangeShip();
+            UI.IncreasePowerLevel();
+            UI.player.ChangeShip();
+            Assert.Equal(1.5f, Ship.Find("leftLaser").GetComponent<LineRenderer>().startWidth);
         }
 
         [Fact]
@@ -248,6 +287,18 @@ namespace ClashOfGalaxies.Tests
         }
 
         [Fact]
+        public void AWaveThatEndsBeforeItsSwayStaysPut()
+        {
+            StartLevel();
+            Get<MovingEnemyWave>("Wave2").Set("waitTime", 10f);
+            DragShipAside();
+            Until(() => { KillEnemiesOnScreen(); return Boss.gameObject.activeSelf; }, 60);
+            float x = Find("Wave2").transform.localPosition.x;
+            Do("wait 10");
+            Assert.Equal(x, Find("Wave2").transform.localPosition.x);
+        }
+
+        [Fact]
         public void GameOverShowsTheResultsAndDoubleCoinPaysTheGoldAgain()
         {
             StartLevel();
@@ -292,6 +343,29 @@ namespace ClashOfGalaxies.Tests
             Do("click BtnVictoryBack");
             Until(() => SceneManager.ActiveScene == "SelectLevel", 5);
             Assert.StartsWith("loading", Do("select 2 Mars Jupiter None None None 1"));
+        }
+
+        [Fact]
+        public void AReplayedWinKeepsTheStarsAlreadyEarned()
+        {
+            StartLevel();
+            VictoryUI victory = Get<VictoryUI>("VictoryPanel");
+            int[] stars = DataManager.Instance.LevelData.NormalStars;
+            stars[0] = VictoryUI.MISSION_FULL;
+            UI.IncreaseDroppingGold();
+            victory.ShowUI();
+            Assert.Equal(VictoryUI.MISSION_FULL, stars[0]);
+
+            UI.SetCollectedGold(9);
+            Ship.GetComponent<PlayerChild>().TakeDamage(40);
+            victory.ShowUI();
+            Assert.Equal(VictoryUI.MISSION_FULL, stars[0]);
+
+            UI.IncreaseDroppingGold();
+            stars[0] = VictoryUI.MISSION_ONE_TWO;
+            victory.ShowUI();
+            Assert.Equal(VictoryUI.MISSION_ONE_TWO, stars[0]);
+            Assert.True(Shown("CbFullHp"));
         }
 
         [Fact]

@@ -161,6 +161,7 @@ namespace UnityEngine
         public const float Rad2Deg = 57.29578f;
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
         public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
+        public static int Max(int a, int b) => Math.Max(a, b);
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
     }

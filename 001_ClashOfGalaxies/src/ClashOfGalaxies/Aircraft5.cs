@@ -38,6 +38,8 @@ namespace ClashOfGalaxies
         private void OnDisable()
         {
             canShake = false;
+            // Cancelling the dive also ends it, so the next Attack can dive again.
+            isAttacking = false;
             LeanTween.cancel(gameObject);
         }
         public override void OnTakeDamage(int power)

@@ -49,8 +49,10 @@ namespace ClashOfGalaxies
 
         private void OnEnable()
         {
-            // Paired with RemoveListener so a disabled companion receives no power-level messages.
+            // Paired with RemoveListener so a disabled companion receives no power-level messages;
+            // the level reached meanwhile is applied as it comes back.
             MessageDispatcher.AddListener(EventID.ON_INCREASE_POWER_LEVEL, OnIncreasePowerLevel, true);
+            SetLaserPower();
         }
 
         private void OnDisable()
@@ -64,13 +66,13 @@ namespace ClashOfGalaxies
         }
 
         /// <summary>
-        /// Each level applies only its own changes, and level 3 relies on the swing lasers already
-        /// being on. Level 1 or any level above 4 leaves currentPower and the widths unchanged, and
-        /// widths are never set back.
+        /// Applies the changes of every level up to the current one, so a companion that missed
+        /// some levels catches up. Level 1 leaves currentPower and the widths unchanged, and widths
+        /// are never set back.
         /// </summary>
         private void SetLaserPower()
         {
-            if (GamePlayUI.Instance.PowerLevel == 2)
+            if (GamePlayUI.Instance.PowerLevel >= 2)
             {
                 // Truncated to int: with power 30, level 2 gives 39, level 3 gives 49 and level 4
                 // gives 60.
@@ -78,7 +80,7 @@ namespace ClashOfGalaxies
                 leftSwingLaser.gameObject.SetActive(true);
                 rightSwingLaser.gameObject.SetActive(true);
             }
-            else if (GamePlayUI.Instance.PowerLevel == 3)
+            if (GamePlayUI.Instance.PowerLevel >= 3)
             {
                 currentPower = (int)(power * 1.66f);
                 leftSwingLineRenderer.startWidth = 1.5f;
@@ -86,7 +88,7 @@ namespace ClashOfGalaxies
                 rightSwingLineRenderer.startWidth = 1.5f;
                 rightSwingLineRenderer.endWidth = 1.5f;
             }
-            else if (GamePlayUI.Instance.PowerLevel == 4)
+            if (GamePlayUI.Instance.PowerLevel >= 4)
             {
                 currentPower = (int)(power * 2f);
                 mainLineRenderer.startWidth = 1.5f;

@@ -18,6 +18,7 @@ namespace ClashOfGalaxies
         private float minX, maxX;
         private WaveManager waveManager;
         private IEnumerator movingCoroutine;
+        private System.IDisposable waitTimer;
         void Awake()
         {
             waveManager = GetComponent<WaveManager>();
@@ -31,16 +32,20 @@ namespace ClashOfGalaxies
         void OnWaveStarted()
         {
             // TakeUntilDisable drops a pending start if this object is disabled before the wait
-            // ends.
-            Observable.Timer(System.TimeSpan.FromSeconds(waitTime))
+            // ends, and the kept handle drops it if the wave ends first.
+            waitTimer = Observable.Timer(System.TimeSpan.FromSeconds(waitTime))
                 .TakeUntilDisable(this)
                 .Subscribe(_ => DoMoveWave());
         }
 
         void OnWaveEnded()
         {
-            // The field stays null until the first DoMoveWave, so a wave that ends before its
-            // delay has nothing to stop.
+            // A wave that ends before its delay drops the pending start; the coroutine field stays
+            // null until the first DoMoveWave.
+            if (waitTimer != null)
+            {
+                waitTimer.Dispose();
+            }
             if (movingCoroutine != null)
             {
                 StopCoroutine(movingCoroutine);

@@ -58,7 +58,7 @@ namespace ClashOfGalaxies
                     {
                         return OnTouched(touch.position);
                     }
-                    else if (touch.phase == TouchPhase.Ended)
+                    else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                     {
                         return OnTouchReleased();
                     }

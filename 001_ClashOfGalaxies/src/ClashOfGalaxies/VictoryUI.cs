@@ -67,7 +67,7 @@ namespace ClashOfGalaxies
             {
                 if (DataManager.Instance.LevelData.Difficulty[GameManager.Instance.CurrentStage - 1] == 1)
                 {
-                    if (DataManager.Instance.LevelData.NormalStars[GameManager.Instance.CurrentStage - 1] == MISSION_ONE_THREE)
+                    if (DataManager.Instance.LevelData.NormalStars[GameManager.Instance.CurrentStage - 1] is MISSION_ONE_THREE or MISSION_FULL)
                     {
                         DataManager.Instance.LevelData.NormalStars[GameManager.Instance.CurrentStage - 1] = MISSION_FULL;
                     }
@@ -79,7 +79,7 @@ namespace ClashOfGalaxies
                 }
                 else if (DataManager.Instance.LevelData.Difficulty[GameManager.Instance.CurrentStage - 1] == 2)
                 {
-                    if (DataManager.Instance.LevelData.HardStars[GameManager.Instance.CurrentStage - 1] == MISSION_ONE_THREE)
+                    if (DataManager.Instance.LevelData.HardStars[GameManager.Instance.CurrentStage - 1] is MISSION_ONE_THREE or MISSION_FULL)
                     {
                         DataManager.Instance.LevelData.HardStars[GameManager.Instance.CurrentStage - 1] = MISSION_FULL;
                     }
@@ -90,7 +90,7 @@ namespace ClashOfGalaxies
                 }
                 else
                 {
-                    if (DataManager.Instance.LevelData.CrazyStars[GameManager.Instance.CurrentStage - 1] == MISSION_ONE_THREE)
+                    if (DataManager.Instance.LevelData.CrazyStars[GameManager.Instance.CurrentStage - 1] is MISSION_ONE_THREE or MISSION_FULL)
                     {
                         DataManager.Instance.LevelData.CrazyStars[GameManager.Instance.CurrentStage - 1] = MISSION_FULL;
                     }
@@ -105,7 +105,7 @@ namespace ClashOfGalaxies
             {
                 if (DataManager.Instance.LevelData.Difficulty[GameManager.Instance.CurrentStage - 1] == 1)
                 {
-                    if (DataManager.Instance.LevelData.NormalStars[GameManager.Instance.CurrentStage - 1] == MISSION_ONE_TWO)
+                    if (DataManager.Instance.LevelData.NormalStars[GameManager.Instance.CurrentStage - 1] is MISSION_ONE_TWO or MISSION_FULL)
                     {
                         DataManager.Instance.LevelData.NormalStars[GameManager.Instance.CurrentStage - 1] = MISSION_FULL;
                     }
@@ -117,7 +117,7 @@ namespace ClashOfGalaxies
                 }
                 else if (DataManager.Instance.LevelData.Difficulty[GameManager.Instance.CurrentStage - 1] == 2)
                 {
-                    if (DataManager.Instance.LevelData.HardStars[GameManager.Instance.CurrentStage - 1] == MISSION_ONE_TWO)
+                    if (DataManager.Instance.LevelData.HardStars[GameManager.Instance.CurrentStage - 1] is MISSION_ONE_TWO or MISSION_FULL)
                     {
                         DataManager.Instance.LevelData.HardStars[GameManager.Instance.CurrentStage - 1] = MISSION_FULL;
                     }
@@ -128,7 +128,7 @@ namespace ClashOfGalaxies
                 }
                 else
                 {
-                    if (DataManager.Instance.LevelData.CrazyStars[GameManager.Instance.CurrentStage - 1] == MISSION_ONE_TWO)
+                    if (DataManager.Instance.LevelData.CrazyStars[GameManager.Instance.CurrentStage - 1] is MISSION_ONE_TWO or MISSION_FULL)
                     {
                         DataManager.Instance.LevelData.CrazyStars[GameManager.Instance.CurrentStage - 1] = MISSION_FULL;
                     }
@@ -143,15 +143,15 @@ namespace ClashOfGalaxies
             {
                 if (DataManager.Instance.LevelData.Difficulty[GameManager.Instance.CurrentStage - 1] == 1)
                 {
-                    DataManager.Instance.LevelData.NormalStars[GameManager.Instance.CurrentStage - 1] = MISSION_ONE;
+                    DataManager.Instance.LevelData.NormalStars[GameManager.Instance.CurrentStage - 1] = Mathf.Max(DataManager.Instance.LevelData.NormalStars[GameManager.Instance.CurrentStage - 1], MISSION_ONE);
                 }
                 else if (DataManager.Instance.LevelData.Difficulty[GameManager.Instance.CurrentStage - 1] == 2)
                 {
-                    DataManager.Instance.LevelData.HardStars[GameManager.Instance.CurrentStage - 1] = MISSION_ONE;
+                    DataManager.Instance.LevelData.HardStars[GameManager.Instance.CurrentStage - 1] = Mathf.Max(DataManager.Instance.LevelData.HardStars[GameManager.Instance.CurrentStage - 1], MISSION_ONE);
                 }
                 else
                 {
-                    DataManager.Instance.LevelData.CrazyStars[GameManager.Instance.CurrentStage - 1] = MISSION_ONE;
+                    DataManager.Instance.LevelData.CrazyStars[GameManager.Instance.CurrentStage - 1] = Mathf.Max(DataManager.Instance.LevelData.CrazyStars[GameManager.Instance.CurrentStage - 1], MISSION_ONE);
                 }
                 DataManager.Instance.SaveLevelData();
             }

@@ -170,10 +170,11 @@ namespace ClashOfGalaxies
                 }
             }
             enemyIndex.ShuffleList();
-            listEnemyAttack[enemyIndex[0]].Attack();
+            // A round with no live enemy attacks nobody; the next one still starts after interval.
+            if (enemyIndex.Count > 0) listEnemyAttack[enemyIndex[0]].Attack();
             // Take(Count - 1) because the first attack already happened, so x = 0 maps to shuffled
             // slot 1. With 4 live enemies and timeToNext t, attacks land at 0, t, 2t and 3t.
-            Observable.Interval(TimeSpan.FromSeconds(timeToNext)).TakeUntilDisable(this).Take(enemyIndex.Count - 1).Subscribe(x =>
+            Observable.Interval(TimeSpan.FromSeconds(timeToNext)).TakeUntilDisable(this).Take(Math.Max(enemyIndex.Count - 1, 0)).Subscribe(x =>
             {
                 listEnemyAttack[enemyIndex[(int)x + 1]].Attack();
             }, () =>
@@ -198,8 +199,8 @@ namespace ClashOfGalaxies
                 }
             }
             // Starts from the highest list index, the latest spawn still alive.
-            listEnemyAttack[enemyIndex[enemyIndex.Count - 1]].Attack();
-            Observable.Interval(TimeSpan.FromSeconds(timeToNext)).TakeUntilDisable(this).Take(enemyIndex.Count - 1).Subscribe(x =>
+            if (enemyIndex.Count > 0) listEnemyAttack[enemyIndex[enemyIndex.Count - 1]].Attack();
+            Observable.Interval(TimeSpan.FromSeconds(timeToNext)).TakeUntilDisable(this).Take(Math.Max(enemyIndex.Count - 1, 0)).Subscribe(x =>
             {
                 // x = 0 gives Count - 2, walking down to slot 0.
                 listEnemyAttack[enemyIndex[enemyIndex.Count - ((int)x + 2)]].Attack();
@@ -223,8 +224,8 @@ namespace ClashOfGalaxies
                     enemyIndex.Add(i);
                 }
             }
-            listEnemyAttack[enemyIndex[0]].Attack();
-            Observable.Interval(TimeSpan.FromSeconds(timeToNext)).TakeUntilDisable(this).Take(enemyIndex.Count - 1).Subscribe(x =>
+            if (enemyIndex.Count > 0) listEnemyAttack[enemyIndex[0]].Attack();
+            Observable.Interval(TimeSpan.FromSeconds(timeToNext)).TakeUntilDisable(this).Take(Math.Max(enemyIndex.Count - 1, 0)).Subscribe(x =>
             {
                 listEnemyAttack[enemyIndex[(int)x + 1]].Attack();
             }, () =>
