@@ -37,7 +37,7 @@ namespace ClashOfGalaxies
         {
             // Percent of dropped gold collected, e.g. 40 of 50 gives 80. If DroppingGold is 0 the
             // float division gives NaN or infinity, not an exception.
-            float droppingGoldCollect =((float)GamePlayUI.Instance.CollectedGold * 100f) /(float)GamePlayUI.Instance.DroppingGold;
+            float droppingGoldCollect = GamePlayUI.Instance.CollectedGold * 100f / GamePlayUI.Instance.DroppingGold;
             Debug.Log(GamePlayUI.Instance.CollectedGold + " * " + GamePlayUI.Instance.DroppingGold + " * " + droppingGoldCollect);
             print(GamePlayUI.Instance.IsFullHP() + " ***** " + (droppingGoldCollect >= 80));
 
@@ -184,14 +184,12 @@ namespace ClashOfGalaxies
                     cbFullHp.SetActive(false);
                     cbCollectGold.SetActive(false);
                     break;
-                // These match MISSION_ONE_TWO and MISSION_ONE_THREE; keep the literals and the
-                // constants in step.
-                case 3:
+                case MISSION_ONE_TWO:
                     cbLevelCompleted.SetActive(true);
                     cbFullHp.SetActive(true);
                     cbCollectGold.SetActive(false);
                     break;
-                case 4:
+                case MISSION_ONE_THREE:
                     cbLevelCompleted.SetActive(true);
                     cbFullHp.SetActive(false);
                     cbCollectGold.SetActive(true);
