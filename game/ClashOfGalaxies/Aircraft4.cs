@@ -40,8 +40,8 @@ namespace ClashOfGalaxies
         private void Shoot()
         {
             // The bullet prefab must carry a LinearMoving component.
-            var bullet2 = PoolManager.Pools["EnemyBullet"].Spawn(bullet, bulletSpawnPoint.position, Quaternion.identity);
-            LinearMoving linearMoving = bullet2.GetComponent<LinearMoving>();
+            var spawnedBullet = PoolManager.Pools["EnemyBullet"].Spawn(bullet, bulletSpawnPoint.position, Quaternion.identity);
+            LinearMoving linearMoving = spawnedBullet.GetComponent<LinearMoving>();
             linearMoving.Go(Vector2.down, false);
         }
 

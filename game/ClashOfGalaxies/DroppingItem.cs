@@ -5,11 +5,11 @@ namespace ClashOfGalaxies
 {
     public class DroppingItem : Item
     {
-        private LinearMoving linearMoveing;
+        private LinearMoving linearMoving;
 
         private void Awake()
         {
-            linearMoveing = GetComponent<LinearMoving>();
+            linearMoving = GetComponent<LinearMoving>();
         }
 
         /// <summary>
@@ -17,7 +17,7 @@ namespace ClashOfGalaxies
         /// </summary>
         public void Drop()
         {
-            linearMoveing.Go(new Vector2(0, -1), true);
+            linearMoving.Go(new Vector2(0, -1), true);
         }
 
         private void OnTriggerEnter2D(Collider2D collider)

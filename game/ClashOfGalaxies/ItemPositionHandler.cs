@@ -30,12 +30,12 @@ namespace ClashOfGalaxies
         private float toBoundWithSideItem = 2.3f;
 
 
-        private ReactiveProperty<Vector2> changeShipLocalPos { get; set; }
+        private ReactiveProperty<Vector2> middleItemLocalPos { get; set; }
         private CompositeDisposable _disposables = new CompositeDisposable();
 
         void Awake()
         {
-            playerTrans = this.gameObject.transform;
+            playerTrans = transform;
             // Half the visible width of the orthographic camera. With a size of 5 and an aspect of
             // 0.5625 it is 2.8125, giving limits of 1.9425 with no side item and 0.5125 with one.
             float cameraWidth = Camera.main.orthographicSize * Camera.main.aspect;
@@ -46,7 +46,7 @@ namespace ClashOfGalaxies
 
         void Start()
         {
-            changeShipLocalPos = this.UpdateAsObservable()
+            middleItemLocalPos = this.UpdateAsObservable()
                 .Do(_ =>
                 {
                     // In the upper half of the world the middle item hangs 1.5 below the ship,
@@ -70,10 +70,10 @@ namespace ClashOfGalaxies
                         + (rightItemTrans.gameObject.activeInHierarchy?maxOffsetXWithSideItem:maxOffsetXWithNoSideItem) , middleItemTrans.position.y);
                     }
                 })
-                .Select(pos => new Vector2(middleItemTrans.localPosition.x, middleItemTrans.localPosition.y))
+                .Select(_ => new Vector2(middleItemTrans.localPosition.x, middleItemTrans.localPosition.y))
                 .ToReactiveProperty();
                 
-            changeShipLocalPos.Subscribe(pos =>
+            middleItemLocalPos.Subscribe(pos =>
             {
                 // Setting the middle item first matters, because the side items are placed from
                 // its local position.

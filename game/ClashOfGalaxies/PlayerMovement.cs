@@ -51,7 +51,7 @@ namespace ClashOfGalaxies
             Observable.EveryUpdate()
                 .Where(_ => Input.touchCount > 0)
                 .Where(_ => enableControl && !GamePlayUI.Instance.IsEndGame)
-                .Select(pos =>
+                .Select(_ =>
                 {
                     Touch touch = Input.GetTouch(0);
                     if (touch.phase == TouchPhase.Began)
@@ -71,7 +71,7 @@ namespace ClashOfGalaxies
             Observable.EveryUpdate()
                 .Where(_ => (Input.touchCount == 0))
                 .Where(_ => enableControl && !GamePlayUI.Instance.IsEndGame)
-                .Select(pos =>
+                .Select(_ =>
                 {
                     if (Input.GetMouseButtonDown(0))
                     {
@@ -118,11 +118,11 @@ namespace ClashOfGalaxies
         {
             if (!canDrag) return transform.position;
 
-            Vector3 temPosition;
+            Vector3 newPosition;
 
             if (SettingInfo.MovementMode == SettingInfo.PlayerMovementMode.Relative)
             {
-                temPosition = Camera.main.ScreenToWorldPoint(inputPos) - offset;
+                newPosition = Camera.main.ScreenToWorldPoint(inputPos) - offset;
             }
             else
             {
@@ -130,27 +130,27 @@ namespace ClashOfGalaxies
                 // distance, then eases toward the finger at speedT units per second.
                 if ((Camera.main.ScreenToWorldPoint(inputPos) - transform.position).magnitude > offset.magnitude)
                 {
-                    temPosition = Camera.main.ScreenToWorldPoint(inputPos) - offset;
+                    newPosition = Camera.main.ScreenToWorldPoint(inputPos) - offset;
                 }
                 else
                 {
-                    temPosition = transform.position;
+                    newPosition = transform.position;
                 }
 
-                temPosition = Vector2.MoveTowards(temPosition, Camera.main.ScreenToWorldPoint(inputPos),
+                newPosition = Vector2.MoveTowards(newPosition, Camera.main.ScreenToWorldPoint(inputPos),
                 Time.deltaTime * speedT);
             }
 
-            temPosition = new Vector3(
-            Mathf.Clamp(temPosition.x, Camera.main.transform.position.x - camToBoundX, Camera.main.transform.position.x + camToBoundX),
-            Mathf.Clamp(temPosition.y, Camera.main.transform.position.y - camToBoundY, Camera.main.transform.position.y + camToBoundY),
+            newPosition = new Vector3(
+            Mathf.Clamp(newPosition.x, Camera.main.transform.position.x - camToBoundX, Camera.main.transform.position.x + camToBoundX),
+            Mathf.Clamp(newPosition.y, Camera.main.transform.position.y - camToBoundY, Camera.main.transform.position.y + camToBoundY),
             0);
 
             // Offset is recomputed from the clamped position, so dragging past an edge doesn't
             // build up a lag.
-            offset = Camera.main.ScreenToWorldPoint(inputPos) - temPosition;
+            offset = Camera.main.ScreenToWorldPoint(inputPos) - newPosition;
 
-            return temPosition;
+            return newPosition;
         }
 
         private void OnDestroy()

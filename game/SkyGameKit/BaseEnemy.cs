@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using PathologicalGames;
 using Sirenix.OdinInspector;
-using SkyGameKit;
 using SWS;
 using UniRx;
 using UnityEngine;
@@ -16,9 +15,9 @@ namespace SkyGameKit
 	    {
 		    return Fu.Delay(timeSec, action, t);
 	    }
-        public static System.IDisposable DoActionEveryTime<T>(this T t, float timeSec, int count, System.Action action, System.Action compeleteAction, bool doOnStart = false) where T : Component
+        public static System.IDisposable DoActionEveryTime<T>(this T t, float timeSec, int count, System.Action action, System.Action completeAction, bool doOnStart = false) where T : Component
 		{
-		    return Fu.DoActionEveryTime(timeSec, count, action, compeleteAction, t, doOnStart);
+		    return Fu.DoActionEveryTime(timeSec, count, action, completeAction, t, doOnStart);
 		}
         public static System.IDisposable DoActionEveryTime<T>(this T t, float timeSec, int count, System.Action action, bool doOnStart = false) where T : Component
 		{
@@ -26,9 +25,9 @@ namespace SkyGameKit
 		}
         /// <summary>
         /// A negative interval returns null and skips even doOnStart. Ticks stop when t is
-        /// disabled, which also runs compeleteAction.
+        /// disabled, which also runs completeAction.
         /// </summary>
-        public static System.IDisposable DoActionEveryTime<T>(this T t, float timeSec, System.Action action, System.Action compeleteAction, bool doOnStart = false) where T : Component
+        public static System.IDisposable DoActionEveryTime<T>(this T t, float timeSec, System.Action action, System.Action completeAction, bool doOnStart = false) where T : Component
 	    {
             if (timeSec < 0)
 		    {
@@ -40,11 +39,7 @@ namespace SkyGameKit
 			    // on.
 			    action();
 		    }
-		    return global::UniRx.Observable.TakeUntilDisable(global::UniRx.Observable.Interval(System.TimeSpan.FromSeconds(timeSec)),
-		    t).Subscribe(delegate(long x)
-		    {
-			    action();
-		    }, compeleteAction).AddTo(t);
+		    return Observable.Interval(System.TimeSpan.FromSeconds(timeSec)).TakeUntilDisable(t).Subscribe(x => action(), completeAction).AddTo(t);
 	    }
 
 	    /// <summary>
@@ -60,11 +55,7 @@ namespace SkyGameKit
 		    {
 			    action();
 		    }
-		    return global::UniRx.Observable.TakeUntilDisable(global::UniRx.Observable.Interval(System.TimeSpan.FromSeconds(timeSec)),
-		    t).Subscribe(delegate(long x)
-		    {
-			    action();
-		    }).AddTo(t);
+		    return Observable.Interval(System.TimeSpan.FromSeconds(timeSec)).TakeUntilDisable(t).Subscribe(x => action()).AddTo(t);
 	    }
     }
     /// <summary>
@@ -121,7 +112,7 @@ namespace SkyGameKit
             return null;
         }
 
-        private splineMove smtmp;
+        private splineMove cachedSplineMove;
         [HideInInspector]
         public float[] properties;
 
@@ -224,16 +215,16 @@ namespace SkyGameKit
             get
             {
                 // Looked up once and cached; RequireComponent makes sure the component exists.
-                if (smtmp == null)
+                if (cachedSplineMove == null)
                 {
-                    smtmp = GetComponent<splineMove>();
+                    cachedSplineMove = GetComponent<splineMove>();
                 }
 
-                return smtmp;
+                return cachedSplineMove;
             }
             set
             {
-                smtmp = value;
+                cachedSplineMove = value;
             }
         }
         /// <summary>

@@ -17,9 +17,9 @@ namespace SkyGameKit
 
         /// <summary>
         /// Runs the action exactly count times, timeSec apart; with doOnStart the first run is at
-        /// once. compeleteAction runs after the last one, or when the owner is disabled first.
+        /// once. completeAction runs after the last one, or when the owner is disabled first.
         /// </summary>
-        public static IDisposable DoActionEveryTime(float timeSec, int count, Action action, Action compeleteAction, Component owner, bool doOnStart = false)
+        public static IDisposable DoActionEveryTime(float timeSec, int count, Action action, Action completeAction, Component owner, bool doOnStart = false)
         {
             if (timeSec < 0 || count <= 0)
             {
@@ -32,9 +32,9 @@ namespace SkyGameKit
             }
             return Observable.Interval(TimeSpan.FromSeconds(timeSec)).TakeUntilDisable(owner).Take(count).Subscribe(x => action(), () =>
             {
-                if (compeleteAction != null)
+                if (completeAction != null)
                 {
-                    compeleteAction();
+                    completeAction();
                 }
             }).AddTo(owner);
         }
