@@ -38,7 +38,7 @@ public class MusicManager : MonoBehaviour
         }
         audioSource = GetComponent<AudioSource>();
         // The setting defaults to on (1) when the key has never been saved.
-        isMusicOn = (PlayerPrefs.GetInt(ENABLE_MUSIC, 1) == 1) ? true : false;
+        isMusicOn = PlayerPrefs.GetInt(ENABLE_MUSIC, 1) == 1;
     }
 
     #endregion Init

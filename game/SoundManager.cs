@@ -35,7 +35,7 @@ public class SoundManager : MonoBehaviour {
         }
         audioSource = GetComponent <AudioSource>();
         // The setting defaults to on when no value is stored.
-        isSoundOn = (PlayerPrefs.GetInt( ENABLE_SOUND, 1 ) == 1) ? true : false;
+        isSoundOn = PlayerPrefs.GetInt( ENABLE_SOUND, 1 ) == 1;
     }
 
     #endregion Init

@@ -52,7 +52,7 @@ namespace ClashOfGalaxies
             }
             // Homing starts within 3 units of the player or when auto-collect is on. Gravity and
             // velocity are cleared so physics doesn't fight MoveTowards at 20 units per second.
-            if (Vector2.Distance((Vector2)GamePlayUI.Instance.player.transform.position, (Vector2)transform.position) < 3.0 || GamePlayUI.Instance.IsAutoCollectGoldGem)
+            if (Vector2.Distance(GamePlayUI.Instance.player.transform.position, transform.position) < 3.0 || GamePlayUI.Instance.IsAutoCollectGoldGem)
             {
                 if (!moveTowardPlayer)
                 {

@@ -53,7 +53,7 @@ namespace ClashOfGalaxies
             }
             // Within 3 units, or with auto-collect on, the coin homes in at 20 units per second.
             // Gravity is zeroed and velocity cleared so the rigidbody doesn't pull it off course.
-            if (Vector2.Distance((Vector2)GamePlayUI.Instance.player.transform.position, (Vector2)transform.position) < 3.0 || GamePlayUI.Instance.IsAutoCollectGoldGem)
+            if (Vector2.Distance(GamePlayUI.Instance.player.transform.position, transform.position) < 3.0 || GamePlayUI.Instance.IsAutoCollectGoldGem)
             {
                 if (!moveTowardPlayer)
                 {

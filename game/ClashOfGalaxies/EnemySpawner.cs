@@ -67,7 +67,7 @@ namespace ClashOfGalaxies
         {
             Transform decor = spawnPool.Spawn(enemyPrefab);
             // offsetX widens the spawn range past both screen edges.
-            decor.transform.position = new Vector3(UnityEngine.Random.Range(minX - offsetX, maxX + offsetX), transform.position.y, transform.position.z);
+            decor.position = new Vector3(UnityEngine.Random.Range(minX - offsetX, maxX + offsetX), transform.position.y, transform.position.z);
             decor.GetComponent<Rigidbody2D>().velocity = Vector2.down * speedMoving;
         }
     }

@@ -294,7 +294,7 @@ namespace ClashOfGalaxies
 			txtGameoverGem.DOTextInt(0, collectedGem, 0.5f);
 
 			// log lose
-			FirebaseLogger.LogLevelFail(GameManager.Instance.CurrentStage, LevelManager.enemySpawned.Count + string.Empty);
+			FirebaseLogger.LogLevelFail(GameManager.Instance.CurrentStage, LevelManager.enemySpawned.Count.ToString());
 		}
 
 		void UpdateVictoryUI()
@@ -305,7 +305,7 @@ namespace ClashOfGalaxies
 			GameManager.Instance.AddOrSubtractGem(collectedGem);
 
 			victoryUI.ShowUI();
-			victoryPanel.gameObject.SetActive(true);
+			victoryPanel.SetActive(true);
 
 			// double coin btn
 			btnVictoryX2Coin.interactable = EasyMobile.AdManager.IsRewardedAdReady();
@@ -416,7 +416,7 @@ namespace ClashOfGalaxies
 						// and may start the next slow-motion fade.
 						if (playerItems.IsWaitingForUseItem)
 						{
-							StartCoroutine(WaitForThis(0f));
+							StartCoroutine(ReleaseItemsAfter(0f));
 						}
 					});
 		}
@@ -598,7 +598,7 @@ namespace ClashOfGalaxies
 				return "00" + number;
 			if (number < 100)
 				return "0" + number;
-			return number + string.Empty;
+			return number.ToString();
 		}
 
 		public void SetCollectedGold(int amount)
@@ -690,7 +690,7 @@ namespace ClashOfGalaxies
 			return factor;
 		}
 
-		IEnumerator WaitForThis(float seconds)
+		IEnumerator ReleaseItemsAfter(float seconds)
 		{
 			yield return new WaitForSeconds(seconds);
 			playerItems.IsWaitingForUseItem = false;

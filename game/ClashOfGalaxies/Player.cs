@@ -105,7 +105,7 @@ namespace ClashOfGalaxies
                     break;
 
             }
-            playerChild.transform.SetParent(this.gameObject.transform);
+            playerChild.transform.SetParent(transform);
             playerChild.transform.localPosition = Vector3.zero;
             playerChild.CreatePools();
             return playerChild;

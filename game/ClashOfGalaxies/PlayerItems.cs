@@ -84,7 +84,7 @@ namespace ClashOfGalaxies
         private void OnTouchBegan(IMessage msg)
         {
             // A zero direction makes the raycast a point test at the touch position.
-            RaycastHit2D ray = Physics2D.Raycast(Camera.main.ScreenToWorldPoint((Vector3)msg.Data), Vector2.zero, 100f, itemsRaycastLayer);
+            RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint((Vector3)msg.Data), Vector2.zero, 100f, itemsRaycastLayer);
             
             if(!IsWaitingForUseItem)
             {
@@ -93,9 +93,9 @@ namespace ClashOfGalaxies
 
             // The first touch only starts play; items can be tapped only after a release has
             // cleared isFirstTouch.
-            if (ray.collider != null && !isFirstTouch)
+            if (hit.collider != null && !isFirstTouch)
             {
-                Item item = ray.collider.GetComponent<Item>();
+                Item item = hit.collider.GetComponent<Item>();
                 if (item != null)
                 {
                     OnHitItem(item.Type, true);
@@ -216,16 +216,13 @@ namespace ClashOfGalaxies
         /// </summary>
         private IEnumerator ShootCrescentBulletCoroutine()
         {
-            Transform trans = PoolManager.Pools["PlayerBullet"].Spawn(crescentBullet, crescentSpawnPoint.position, Quaternion.identity);
-            trans.GetComponent<LinearMoving>().Go(Vector2.up, true);
+            PoolManager.Pools["PlayerBullet"].Spawn(crescentBullet, crescentSpawnPoint.position, Quaternion.identity).GetComponent<LinearMoving>().Go(Vector2.up, true);
             yield return new WaitForSeconds(1f);
 
-            Transform trans1 = PoolManager.Pools["PlayerBullet"].Spawn(crescentBullet, crescentSpawnPoint.position, Quaternion.identity);
-            trans1.GetComponent<LinearMoving>().Go(Vector2.up, true);
+            PoolManager.Pools["PlayerBullet"].Spawn(crescentBullet, crescentSpawnPoint.position, Quaternion.identity).GetComponent<LinearMoving>().Go(Vector2.up, true);
             yield return new WaitForSeconds(1f);
 
-            Transform trans2 = PoolManager.Pools["PlayerBullet"].Spawn(crescentBullet, crescentSpawnPoint.position, Quaternion.identity);
-            trans2.GetComponent<LinearMoving>().Go(Vector2.up, true);
+            PoolManager.Pools["PlayerBullet"].Spawn(crescentBullet, crescentSpawnPoint.position, Quaternion.identity).GetComponent<LinearMoving>().Go(Vector2.up, true);
 
             IsUsingItem = false;
         }

@@ -196,16 +196,16 @@ namespace ClashOfGalaxies
             txtHp.text = hp.ToString();
             // A gain of zero or less means there is no further level, so "max" is shown instead of
             // a number.
-            txtPowerUp.text = powerUp > 0 ? powerUp + string.Empty : "max";
-            txtArmorUp.text = armorUp > 0 ? armorUp + string.Empty : "max";
-            txtHpUp.text = hpUp > 0 ? hpUp + string.Empty : "max";
+            txtPowerUp.text = powerUp > 0 ? powerUp.ToString() : "max";
+            txtArmorUp.text = armorUp > 0 ? armorUp.ToString() : "max";
+            txtHpUp.text = hpUp > 0 ? hpUp.ToString() : "max";
 
             // A price of zero or less hides the whole price group, the text's parent, rather than
             // showing 0.
             if (powerGem > 0)
             {
                 txtPowerUpGem.transform.parent.gameObject.SetActive(true);
-                txtPowerUpGem.text = powerGem + string.Empty;
+                txtPowerUpGem.text = powerGem.ToString();
             }
             else
             {
@@ -215,7 +215,7 @@ namespace ClashOfGalaxies
             if (armorGem > 0)
             {
                 txtArmorUpGem.transform.parent.gameObject.SetActive(true);
-                txtArmorUpGem.text = armorGem + string.Empty;
+                txtArmorUpGem.text = armorGem.ToString();
             }
             else
             {
@@ -225,7 +225,7 @@ namespace ClashOfGalaxies
             if (hpGem > 0)
             {
                 txtHpUpGem.transform.parent.gameObject.SetActive(true);
-                txtHpUpGem.text = hpGem + string.Empty;
+                txtHpUpGem.text = hpGem.ToString();
             }
             else
             {
